@@ -97,7 +97,7 @@ public class Snake : MonoBehaviour
         if (ate)
         {
             // creating new tail piece
-            GameObject g = (GameObject)Instantiate(tailPrefab, v, Quaternion.identity);
+            GameObject g = Instantiate(tailPrefab, v, Quaternion.identity);
 
             // stick tail bit to start of list
             tail.Insert(0, g.transform);
