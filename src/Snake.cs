@@ -38,7 +38,7 @@ public class Snake : MonoBehaviour
     void Awake() 
     {
         // calling other scripts
-        GameObject FoodSpawner = GameObject.Find("camera");
+        FoodSpawner = GameObject.Find("camera");
         food = FoodSpawner.GetComponent<SpawnFood>();
 
         // enabling sfx

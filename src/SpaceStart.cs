@@ -11,7 +11,7 @@ public class SpaceStart : MonoBehaviour
     void Awake() 
     {
         // calling other scripts
-        GameObject Snake = GameObject.Find("head");
+        Snake = GameObject.Find("head");
         snake = Snake.GetComponent<Snake>();
     }
 
