@@ -126,7 +126,7 @@ public class Snake : MonoBehaviour
             Instantiate(WallPrefab, new Vector2(wall_x, wall_y), Quaternion.identity);
         }
 
-        // depending on the "WallCounterIncreaseInteval", this ensures that more walls will spawn each time
+        // depending on the "WallCountIncreaseInterval", this ensures that more walls will spawn each time
         if (food_count % WallCountIncreaseInterval == 0)
         {
             walls_to_spawn += 1;

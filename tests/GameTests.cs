@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game's jobs, through the host's scenes. They share the engine, so they stay in one class.
+// The game, played through the host's scenes. They share the engine, so they stay in one class.
 public class GameTests
 {
     static Vector2 Head => GameObject.Find("head").transform.position;
